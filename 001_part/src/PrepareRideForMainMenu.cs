@@ -1,0 +1,14 @@
+using UnityEngine;
+using System;
+
+[ExecuteInEditMode]
+public class PrepareRideForMainMenu : MonoBehaviour {
+
+	
+	/// <summary>
+	/// Component types this class lists as allowed, itself included.
+	/// </summary>
+	private static Type[] allowedTypes = {typeof(MeshRenderer), typeof(MeshFilter),
+		typeof(Lauflicht), typeof(ScheinwerferIlluminationMapping),
+		typeof(PrepareRideForMainMenu), typeof(CloneToTransforms)};
+}

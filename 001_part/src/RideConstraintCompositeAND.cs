@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class RideConstraintCompositeAND : RideConstraintComposite {
+	
+	
+	/// <summary>
+	/// Every constraint is evaluated, and the last one that applied supplies the description; an
+	/// empty or null list yields true.
+	/// </summary>
+	public override bool Applies() {
+		var resAND = true;
+		constraintThatApplied = null;
+		if (listOfConstraints != null) {
+			foreach (RideConstraint constraint in listOfConstraints) {
+				var cTemp = constraint.Applies ();
+				resAND &= cTemp;
+				if(cTemp) constraintThatApplied = constraint;
+			}
+		}
+		return resAND;
+	}
+}

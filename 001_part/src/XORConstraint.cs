@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class XORConstraint : RideConstraint {
+	public RideConstraint c1;
+	public RideConstraint c2;
+	
+	public override bool Applies() {
+		var e1 = c1.Applies ();
+		var e2 = c2.Applies ();
+		// Blocks when exactly one of the two applies; both constraints are always evaluated.
+		var res = (e1 && !e2) || (!e1 && e2);
+		return res;
+	}
+	
+	public override string Description() {
+		return string.Empty;
+	}
+}
