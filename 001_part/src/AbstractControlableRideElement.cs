@@ -85,9 +85,6 @@ public abstract class AbstractControlableRideElement : MonoBehaviour {
 	}
 
 	private void calculatePassedTime(){
-		// This first call is unused, but it moves _accelerationTimePoint forward an extra step
-		// every frame.
-		calculateAccelerationFactor();
 		float directionToReachValue = this.directionToReachValue(TargetRelativeValue);
 		passedTime += directionToReachValue * calculateAccelerationFactor() * timeStep()/timeStretch;
 		// Held to the range -1 to 1, so velocityCurve is only ever read from 0 to 1.

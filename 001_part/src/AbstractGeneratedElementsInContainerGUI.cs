@@ -35,6 +35,18 @@ public abstract partial class AbstractGeneratedElementsInContainerGUI : MonoBeha
 
 	}
 		
+	private void generateButtons() {
+		int num = getNumOfElements();
+		if (num <= 0 && removeIfNothingToGenerate != null) {
+			Destroy(removeIfNothingToGenerate);
+		}
+		for (int i = 0; i < num; i++) {
+			RectTransform e = generateNewElement(i);
+			addRectToContainer(e);
+			setOrderInContainer(i, e);
+		}
+	}
+
 	private RectTransform generateNewElement(int num) {
 		RectTransform e = Instantiate (elementPrefab);
 		customizeElement(num, e);

@@ -24,13 +24,18 @@ public abstract class AbstractToggleGUI : MonoBehaviour {
 	protected abstract void valueChange(bool newVal);
 	
 	private void onValueChanged(bool val) {
+		if (ignoreNextValueChanged) {
+			ignoreNextValueChanged = false;
+			return;
+		}
 		valueChange(val);
 	}
 
 	/// <summary>
-	/// Setting isOn here still raises onValueChanged, so valueChange also runs.
+	/// Sets the toggle back without valueChange running for it.
 	/// </summary>
 	protected void setBackValWithoutEvent(bool val) {
+		ignoreNextValueChanged = toggle.isOn != val;
 		toggle.isOn = val;
 	}
 

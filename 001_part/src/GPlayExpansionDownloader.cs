@@ -89,6 +89,7 @@ public class GPlayExpansionDownloader : MonoBehaviour {
 	}
 	
 	void setStatusText(string text) {
+		Debug.Log(text);
 	}
 	
 }

@@ -7,5 +7,8 @@ public class GenericScrollSpeedIncreaseForPanels : MonoBehaviour {
 
 	private IEnumerator Start () {
 		yield return new WaitForSeconds(0.2f);
+		foreach (UnityEngine.UI.ScrollRect s in FindObjectsOfType<UnityEngine.UI.ScrollRect>()) {
+			s.scrollSensitivity *= sensitivityFactor;
+		}
 	}
 }

@@ -11,4 +11,12 @@ public class PrepareRideForMainMenu : MonoBehaviour {
 	private static Type[] allowedTypes = {typeof(MeshRenderer), typeof(MeshFilter),
 		typeof(Lauflicht), typeof(ScheinwerferIlluminationMapping),
 		typeof(PrepareRideForMainMenu), typeof(CloneToTransforms)};
+
+	void Awake() {
+		foreach (Component c in GetComponentsInChildren<Component>(true)) {
+			if (!(c is Transform) && Array.IndexOf(allowedTypes, c.GetType()) < 0) {
+				Destroy(c);
+			}
+		}
+	}
 }

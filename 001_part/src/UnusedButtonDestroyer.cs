@@ -26,6 +26,14 @@ public abstract partial class AbstractUnlistenedElementDestroyer <T> : MonoBehav
 		return FindObjectsOfType<T>();
 	}
 
+	private void destroyUnlistenedElements() {
+		foreach (T obj in findMatchingObjects()) {
+			if (isObjectUnlistened(obj)) {
+				Destroy(obj.gameObject);
+			}
+		}
+	}
+
 	protected abstract UnityEventBase eventToCheck(T obj);
 	
 	/// <summary>
