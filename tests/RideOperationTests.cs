@@ -36,4 +36,205 @@ public class RideOperationTests : SceneTest {
 		run(0.5f);
 		Assert.Equal(0.5f, e._accelerationTimePoint, 3);
 	}
+
+	[Fact]
+	public void elementsApplyTheirValue() {
+		HydraulicRideElement hydraulic = element<HydraulicRideElement>("Hydraulic", 0.5f);
+		hydraulic.idleRotation = child("Idle").transform;
+		hydraulic.fullEngagedRotation = child("Engaged").transform;
+		hydraulic.fullEngagedRotation.localEulerAngles = new Vector3(90, 0, 0);
+		ConstantForceRideElement force = element<ConstantForceRideElement>("Force", 0.5f);
+		force.localAxis = Vector3.up;
+		MotorRideElement motor = element<MotorRideElement>("Motor", 1f);
+		motor.currentRelativeValue = 1f;
+		GameObject held = child("Held");
+		held.AddComponent<PlusMinusValueProvider>().value = 0.5f;
+		MotorRideElement heldMotor = held.AddComponent<MotorRideElement>();
+		DummyControlableRideElement dummy = element<DummyControlableRideElement>("Dummy", 1f);
+		load();
+		run(1f);
+		Assert.Equal(45f, hydraulic.transform.localEulerAngles.x, 1);
+		Assert.Equal(10f, force.GetComponent<ConstantForce>().relativeForce.y, 3);
+		Assert.Equal(90f, motor.transform.localEulerAngles.y, 1);
+		Assert.Equal(90f, motor.currentDegreesPerSecond());
+		Assert.Equal(0f, heldMotor.currentRelativeValue);
+		Assert.Equal(Quaternion.identity, heldMotor.transform.localRotation);
+		Assert.Equal(1f, dummy.currentRelativeValue, 3);
+		Assert.Equal(Vector3.zero, dummy.transform.localPosition);
+	}
+
+	[Fact]
+	public void animationElementLoopsWithItsDelayAndRunsBackwardsOnNegativeValues() {
+		AnimationRideElement looped = element<AnimationRideElement>("Looped", 1f);
+		looped.animator = looped.gameObject.AddComponent<Animator>();
+		looped.loop = true;
+		looped.loopDelay = 0.5f;
+		looped.clipLength = 2f;
+		looped.currentRelativeValue = 1f;
+		AnimationRideElement backwards = element<AnimationRideElement>("Backwards", -1f);
+		backwards.animator = backwards.gameObject.AddComponent<Animator>();
+		backwards.loop = true;
+		backwards.currentRelativeValue = -1f;
+		AnimationRideElement plain = element<AnimationRideElement>("Plain", 0.3f);
+		plain.animator = plain.gameObject.AddComponent<Animator>();
+		plain.stateName = "Open";
+		load();
+		run(0.4f);
+		Assert.Equal(0.65f, looped.animator.normalizedTime, 3);
+		Assert.Equal(0f, looped.animator.speed);
+		Assert.Equal(0.6f, backwards.animator.normalizedTime, 3);
+		Assert.Equal(0.3f, plain.animator.normalizedTime, 3);
+		Assert.Equal(Animator.StringToHash("Open"), plain.animator.stateHash);
+	}
+
+	[Fact]
+	public void swingStaysWithinItsAngleAtItsSpeed() {
+		SinMotorRideElement swing = element<SinMotorRideElement>("Swing", 1f);
+		swing.axisToRotateAround = Vector3.right;
+		swing.maxAngle = 30f;
+		swing.speed = Mathf.PI;
+		swing.currentRelativeValue = 1f;
+		HingeJoint hinge = swing.gameObject.AddComponent<HingeJoint>();
+		load();
+		float max = 0;
+		for (int i = 0; i < 150; i++) {
+			Host.Frame();
+			max = Mathf.Max(max, Mathf.Abs(hinge.angle));
+			if (i == 24) {
+				Assert.Equal(30f, hinge.angle, 1);
+			}
+		}
+		Assert.InRange(max, 29.9f, 30.01f);
+		Assert.Equal(swing.calculateRotation(), hinge.angle, 2);
+	}
+
+	[Fact]
+	public void meteorLoopsWhileAllowedAndSwingsAgainAfter() {
+		Meteor_SinToContinuousHandOver meteor = element<Meteor_SinToContinuousHandOver>("Meteor", 0.9f);
+		meteor.axisToRotateAround = Vector3.right;
+		meteor.maxAngle = 45f;
+		meteor.speed = 2f;
+		meteor.currentRelativeValue = 0.9f;
+		meteor.jointForMeasuringAngle = meteor.gameObject.AddComponent<HingeJoint>();
+		NegateConstraint allowLoop = child("Allow loop").AddComponent<NegateConstraint>();
+		meteor.constraintThatAllowsLoop = allowLoop;
+		load();
+		run(2f);
+		allowLoop.constraintToNegate = child("Never").AddComponent<NegateConstraint>();
+		float max = 0;
+		for (int i = 0; i < 1000; i++) {
+			Host.Frame();
+			max = Mathf.Max(max, Mathf.Abs(meteor.jointForMeasuringAngle.angle));
+		}
+		Assert.True(max > 170f);
+		allowLoop.constraintToNegate = null;
+		run(10f);
+		max = 0;
+		for (int i = 0; i < 200; i++) {
+			Host.Frame();
+			max = Mathf.Max(max, Mathf.Abs(meteor.jointForMeasuringAngle.angle));
+		}
+		Assert.InRange(max, 38f, 45f);
+	}
+
+	static void input(Component c, float value) { c.GetComponent<SimpleFloatValueProvider>().value = value; }
+
+	[Fact]
+	public void brakeDampsWithItsValueAndLetsTheStandbyDamperWorkOnlyWhenReleased() {
+		HingeJoint hinge = child("Arm").AddComponent<HingeJoint>();
+		hinge.spring.damper = 1f;
+		MotorRideElement motor = element<MotorRideElement>("Motor", 0f);
+		DampenHingesWhenMotorStandby standby = child("Standby").AddComponent<DampenHingesWhenMotorStandby>();
+		standby.hinges.Add(hinge);
+		standby.motor = motor;
+		standby.standbyDamper = 50f;
+		SpringBrakeRideElement brake = element<SpringBrakeRideElement>("Brake", 0f);
+		brake.targetHingeJoints = new[] { hinge };
+		brake.dampingWhenBrakeOn = 101f;
+		brake.standbyDamper = standby;
+		load();
+		run(0.1f);
+		Assert.Equal(50f, hinge.spring.damper);
+		input(motor, 1f);
+		run(0.1f);
+		Assert.Equal(1f, hinge.spring.damper);
+		input(brake, 0.5f);
+		run(1f);
+		Assert.False(standby.enabled);
+		Assert.Equal(51f, hinge.spring.damper, 3);
+		Assert.Equal(50f, hinge.spring.spring, 3);
+		input(brake, 0f);
+		run(1f);
+		Assert.True(standby.enabled);
+		Assert.Equal(1f, hinge.spring.damper, 3);
+	}
+
+	[Fact]
+	public void limitBrakePinsTheHingeWhenEngagedAndHoldsBetweenItsThresholds() {
+		HingeJoint hinge = child("Arm").AddComponent<HingeJoint>();
+		LimitBrakeRideElement brake = element<LimitBrakeRideElement>("Brake", 1f);
+		brake.targetHingeJoints = new[] { hinge };
+		load();
+		hinge.transform.localEulerAngles = new Vector3(20, 0, 0);
+		run(1.1f);
+		Assert.True(hinge.useLimits);
+		Assert.Equal(20f, hinge.limits.min, 2);
+		Assert.Equal(20f, hinge.limits.max, 2);
+		input(brake, 0.6f);
+		for (int i = 0; i < 50; i++) {
+			Host.Frame();
+			Assert.True(hinge.useLimits);
+		}
+		input(brake, 0f);
+		run(1f);
+		Assert.False(hinge.useLimits);
+	}
+
+	[Fact]
+	public void lockingBrakesMoveTheirLockTowardTheirAngle() {
+		HingeJoint current = child("Current").AddComponent<HingeJoint>();
+		CurrentPositionLimitBrakeRideElement currentBrake = element<CurrentPositionLimitBrakeRideElement>("Current brake", 1f);
+		currentBrake.targetHingeJoints = new[] { current };
+		currentBrake.currentRelativeValue = 1f;
+		HingeJoint zero = child("Zero").AddComponent<HingeJoint>();
+		ZeroPositionLimitBrakeRideElement zeroBrake = element<ZeroPositionLimitBrakeRideElement>("Zero brake", 1f);
+		zeroBrake.targetHingeJoints = new[] { zero };
+		zeroBrake.currentRelativeValue = 1f;
+		zeroBrake.lockSpeed = 2f;
+		load();
+		current.transform.localEulerAngles = new Vector3(20, 0, 0);
+		zero.transform.localEulerAngles = new Vector3(20, 0, 0);
+		Host.Frame();
+		Assert.Equal(20f, current.limits.min, 2);
+		Assert.Equal(20f, zero.limits.min, 2);
+		current.transform.localEulerAngles = new Vector3(40, 0, 0);
+		Host.Frame();
+		Assert.Equal(38f, current.limits.max, 2);
+		run(1f);
+		Assert.Equal(10f, zero.limits.min, 0);
+		run(1f);
+		Assert.Equal(0f, zero.limits.max, 2);
+	}
+
+	[Fact]
+	public void zeppelinBrakeFixesTheHingeOnlyAtFullBrake() {
+		HingeJoint hinge = child("Zeppelin").AddComponent<HingeJoint>();
+		hinge.connectedBody = child("Mast").AddComponent<Rigidbody>();
+		hinge.spring.damper = 3f;
+		FlyingZeppelin_BrakeController brake = element<FlyingZeppelin_BrakeController>("Brake", 1f);
+		brake.hingeJoint = hinge;
+		brake.lockableTransformLookAt = child("Look").AddComponent<LockableTransformLookAtTransform>();
+		brake.currentRelativeValue = 1f;
+		load();
+		Host.Frame();
+		Assert.Single(hinge.GetComponents<FixedJoint>());
+		Assert.Same(hinge.connectedBody, hinge.GetComponent<FixedJoint>().connectedBody);
+		Assert.True(brake.lockableTransformLookAt.lockZRotation);
+		Assert.Equal(float.MaxValue, hinge.spring.damper);
+		input(brake, 0.9f);
+		run(0.5f);
+		Assert.Null(hinge.GetComponent<FixedJoint>());
+		Assert.False(brake.lockableTransformLookAt.lockZRotation);
+		Assert.Equal(3f, hinge.spring.damper);
+	}
 }

@@ -3,12 +3,11 @@ using UnityEngine;
 public class LimitBrakeRideElement : BrakeRideElement {
 
 	/// <summary>
-	/// The two thresholds give hysteresis: the lock engages above 0.5 and releases below 0.8.
-	/// Values between them keep the current state, but since 0.5 is below 0.8 an engaged lock
-	/// releases as soon as the value drops under 0.8.
+	/// The two thresholds give hysteresis: the lock engages above 0.8 and releases below 0.5.
+	/// Values between them keep the current state.
 	/// </summary>
-	public float thresholdToActviate = 0.5f;
-	public float thresholdToDeactivate = 0.8f;
+	public float thresholdToActviate = 0.8f;
+	public float thresholdToDeactivate = 0.5f;
 
 	protected bool addedLimit;
 
