@@ -32,9 +32,14 @@ public class RideOperationTests : SceneTest {
 	public void accelerationTimeAdvancesOnceAStep() {
 		DummyControlableRideElement e = element<DummyControlableRideElement>("Dummy", 1f);
 		e.accelerationCurve = linear();
+		DummyControlableRideElement inFixedUpdate = element<DummyControlableRideElement>("Fixed", 1f);
+		inFixedUpdate.inFixedUpdate = true;
 		load();
 		run(0.5f);
 		Assert.Equal(0.5f, e._accelerationTimePoint, 3);
+		Time.timeScale = 0.5f;
+		run(0.2f);
+		Assert.Equal(0.6f, inFixedUpdate.currentRelativeValue, 3);
 	}
 
 	[Fact]
@@ -236,5 +241,100 @@ public class RideOperationTests : SceneTest {
 		Assert.Null(hinge.GetComponent<FixedJoint>());
 		Assert.False(brake.lockableTransformLookAt.lockZRotation);
 		Assert.Equal(3f, hinge.spring.damper);
+	}
+
+	[Fact]
+	public void holdingTheZeroButtonHoldsTheMotorsAndReleasingItRestoresThem() {
+		MotorRideElement a = element<MotorRideElement>("A", 0.8f);
+		GameObject b = child("B");
+		PlusMinusValueProvider plusMinus = b.AddComponent<PlusMinusValueProvider>();
+		plusMinus.value = 0.9f;
+		MotorRideElement bMotor = b.AddComponent<MotorRideElement>();
+		bMotor.velocityCurve = linear();
+		bMotor.accelerationCurve = constant();
+		child("Data").AddComponent<MotorenGUIDataProvider>().zeroableRideElements = new[] { a, bMotor };
+		child("Hold").AddComponent<TmpMotorTurndownGUI>().zeroButton = child("Zero button");
+		load();
+		Host.Button("TmpZeroButton", true);
+		run(1.1f);
+		Assert.Equal(0f, a.GetComponent<SimpleFloatValueProvider>().value);
+		Assert.Equal(0.5f, plusMinus.value);
+		Assert.Equal(0f, bMotor.currentRelativeValue);
+		Host.Button("TmpZeroButton", false);
+		Host.Frame();
+		Assert.Equal(0.8f, a.GetComponent<SimpleFloatValueProvider>().value);
+		Assert.Equal(0.9f, plusMinus.value);
+	}
+
+	[Fact]
+	public void keyboardScrollMovesItsSliderAndTellsWhenItIsLetGo() {
+		Scrollbar slider = child("Slider").AddComponent<Scrollbar>();
+		ScrollWithKeyboard scroll = slider.gameObject.AddComponent<ScrollWithKeyboard>();
+		scroll.setAxis("Motor");
+		int down = 0, up = 0;
+		scroll.OnDown += () => down++;
+		scroll.OnUpDelayed += () => up++;
+		load();
+		Host.Axis("Motor", 0.5f);
+		run(0.4f);
+		Assert.Equal(0.2f, slider.value, 3);
+		Host.Axis("Motor", 0f);
+		run(0.4f);
+		Assert.Equal((1, 0), (down, up));
+		run(0.2f);
+		Assert.Equal((1, 1), (down, up));
+		Assert.Equal(0.2f, slider.value, 3);
+	}
+
+	[Fact]
+	public void soundsFollowTheirRideElement() {
+		DummyControlableRideElement e = element<DummyControlableRideElement>("Element", -0.5f);
+		e.currentRelativeValue = -0.5f;
+		ContinuousRideElementSound continuous = e.gameObject.AddComponent<ContinuousRideElementSound>();
+		AudioSource source = e.gameObject.AddComponent<AudioSource>();
+		GameObject scrubbed = child("Scrubbed");
+		scrubbed.AddComponent<AudioSource>().clip = AudioClip.Create("lift", 100, 1, 10, false);
+		scrubbed.AddComponent<LerpClipPositionToRideElement>().rideElement = e;
+
+		GameObject horn = child("Horn");
+		SimpleFloatValueProvider hornInput = horn.AddComponent<SimpleFloatValueProvider>();
+		AudioSource hornSource = horn.AddComponent<AudioSource>();
+		hornSource.pitch = 1.2f;
+		hornSource.clip = AudioClip.Create("horn", 1000, 1, 10, false);
+		AudioValueDecorator decorator = horn.AddComponent<AudioValueDecorator>();
+		decorator.onlyPlayWhenOn = true;
+		DummyControlableRideElement hornElement = horn.AddComponent<DummyControlableRideElement>();
+		hornElement.valueProvider = decorator;
+		load();
+		Time.timeScale = 0.5f;
+		Host.Frame();
+		Assert.Equal(0.275f, source.pitch, 3);
+		Assert.Equal(0.55f, source.volume, 3);
+		e.currentRelativeValue = 0.3f;
+		input(e, 0.3f);
+		Host.Frame();
+		Assert.Equal(3f, scrubbed.GetComponent<AudioSource>().time, 3);
+
+		hornInput.value = 1f;
+		Host.Frame();
+		Assert.True(hornSource.isPlaying);
+		hornSource.pitch = 2f;
+		hornInput.value = 0f;
+		run(1f);
+		hornInput.value = 1f;
+		Host.Frame();
+		Assert.Equal(1.2f, hornSource.pitch);
+		Assert.Equal(0f, hornSource.time, 1);
+		hornSource.Stop();
+		hornInput.value = 0f;
+		Host.Frame();
+		Assert.False(hornSource.isPlaying);
+		decorator.onlyPlayWhenOn = false;
+		hornInput.value = 1f;
+		Host.Frame();
+		hornSource.Stop();
+		hornInput.value = 0f;
+		Host.Frame();
+		Assert.True(hornSource.isPlaying);
 	}
 }

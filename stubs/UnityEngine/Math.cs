@@ -230,6 +230,7 @@ namespace UnityEngine {
 	[Serializable]
 	public class AnimationCurve {
 		readonly List<Keyframe> keyList = new List<Keyframe>();
+		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { foreach (Keyframe k in keys) AddKey(k.time, k.value); }
 		public Keyframe[] keys { get { return keyList.ToArray(); } }
 		public int AddKey(float time, float value) {
