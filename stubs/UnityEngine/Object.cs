@@ -23,7 +23,11 @@ namespace UnityEngine {
 		internal bool destroyed;
 		internal bool pendingDestroy;
 
-		public string name { get { return m_Name; } set { m_Name = value; } }
+		/// <summary>A component's name is its GameObject's.</summary>
+		public string name {
+			get { return this is Component c && c.gameObject != null ? c.gameObject.name : m_Name; }
+			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else m_Name = value; }
+		}
 
 		internal static bool alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static implicit operator bool(Object o) { return alive(o); }
