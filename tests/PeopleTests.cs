@@ -246,4 +246,154 @@ public class PeopleTests : SceneTest {
 		Host.Frame();
 		Assert.False(obstacle.enabled);
 	}
+
+	GameObject arm(GameObject parent) {
+		GameObject a = child("Arm", parent);
+		GameObject gondolaLook = child("Gondola look", a);
+		gondolaLook.AddComponent<TransformLookAtTransform>();
+		child("Gondola", gondolaLook).AddComponent<Rigidbody>();
+		GameObject plane = child("Plane look", a);
+		plane.AddComponent<LockableTransformLookAtTransform>();
+		AnimationRideElement animation = plane.AddComponent<AnimationRideElement>();
+		animation.animator = plane.AddComponent<Animator>();
+		child("Seat", a).AddComponent<SkinnedMeshRenderer>();
+		child("Obstacle", a).AddComponent<NavMeshObstacle>();
+		HingeJoint hinge = child("Hinge", a).AddComponent<HingeJoint>();
+		hinge.limits.max = 30f;
+		return a;
+	}
+
+	[Fact]
+	public void armsAreSpawnedInARingAtStart() {
+		FRS3_PeopleInRidePlacing placing = child("Placing").AddComponent<FRS3_PeopleInRidePlacing>();
+		placing.restraintController = child("Restraints").AddComponent<ConstrainedRestraintController>();
+		DampenHingesWhenMotorStandby damper = child("Damper").AddComponent<DampenHingesWhenMotorStandby>();
+		DeactivateNashMeshObstaclesWhenConstraint deactivator = child("Deactivator").AddComponent<DeactivateNashMeshObstaclesWhenConstraint>();
+		deactivator.constraint = child("Never").AddComponent<NegateConstraint>();
+		GameObject ring = child("Ring");
+		GameObject first = arm(ring);
+		Schlittenfahrt_ArmSpawn spawn = child("Spawn").AddComponent<Schlittenfahrt_ArmSpawn>();
+		set(spawn, "firstArm", first.transform);
+		set(spawn, "obstacleDeactivator", deactivator);
+		load();
+
+		Assert.Equal(16, ring.transform.childCount);
+		Assert.Equal(16, placing.seatedModels.Count);
+		Assert.Equal(16, deactivator.obstacles.Count);
+		Assert.Equal(16, damper.hinges.Count);
+		Transform arm3 = ring.transform.Find("Arm 3"), arm2 = ring.transform.Find("Arm 2");
+		Assert.Equal(3f, arm3.GetComponentInChildren<AnimationRideElement>().loopDelay);
+		Assert.Same(arm2, arm3.GetComponentInChildren<LockableTransformLookAtTransform>().target);
+		Assert.Same(arm2.Find("Gondola look/Gondola"), arm3.Find("Gondola look").GetComponent<TransformLookAtTransform>().target);
+		Assert.Same(ring.transform.Find("Arm 15"), first.GetComponentInChildren<LockableTransformLookAtTransform>().target);
+		HingeJoint hinge = arm3.GetComponentInChildren<HingeJoint>();
+		Assert.True(hinge.useLimits);
+		Assert.Equal(0f, hinge.limits.max);
+		run(1.1f);
+		Assert.False(hinge.useLimits);
+		Assert.Equal(30f, hinge.limits.max);
+	}
+
+	[Fact]
+	public void duplicatesAndReparentingAtStart() {
+		GameObject drive = child("Drive");
+		drive.transform.localPosition = new Vector3(0, 2, 0);
+		HingeJoint joint = drive.AddComponent<HingeJoint>();
+		drive.AddComponent<Rigidbody>().velocity = Vector3.one;
+		GhostSpinDuplicateAndArrangeDynamics ghost = child("Ghost").AddComponent<GhostSpinDuplicateAndArrangeDynamics>();
+		ghost.objectToDuplicate = joint;
+		ghost.duplicateTargets = new[] { child("Car 1").AddComponent<Rigidbody>(), child("Car 2").AddComponent<Rigidbody>() };
+		ghost.duplicateTargets[1].transform.position = new Vector3(10, 0, 0);
+		ghost.cloneDamper = ghost.gameObject.AddComponent<AssignClonesToHingeDamper>();
+		ghost.cloneDamper.damper = ghost.gameObject.AddComponent<DampenHingesWhenMotorStandby>();
+
+		GameObject area = child("Area", child("Rig"));
+		child("Hinge", child("Nested", area)).AddComponent<HingeJoint>();
+		area.AddComponent<HingeJointReparentHelper>().hingeJointSearchArea = area.transform;
+		GameObject loose = child("Loose");
+		loose.AddComponent<ReparentOnAwake>().targetTransform = area.transform;
+		RandomTransformTranslation random = loose.AddComponent<RandomTransformTranslation>();
+		random.transformsToTranslate = new[] { child("Weight").transform };
+		load();
+		Host.Frame();
+
+		HingeJoint copy = ghost.duplicateTargets[1].GetComponentInChildren<HingeJoint>();
+		Assert.Same(ghost.duplicateTargets[1], copy.connectedBody);
+		Assert.Equal(new Vector3(10, 2, 0), copy.transform.position);
+		Assert.Equal(Vector3.zero, copy.GetComponent<Rigidbody>().velocity);
+		Assert.Equal(2, ghost.cloneDamper.damper.hinges.Count);
+		Assert.NotNull(root.transform.Find("Rig/Hinge"));
+		Assert.Same(area.transform, loose.transform.parent);
+		Assert.Null(loose.GetComponent<ReparentOnAwake>());
+		Vector3 moved = random.transformsToTranslate[0].localPosition;
+		Assert.NotEqual(Vector3.zero, moved);
+		Assert.InRange(moved.x, -0.1f, 0.1f);
+		run(1f);
+		Assert.Equal(moved, random.transformsToTranslate[0].localPosition);
+	}
+
+	[Fact]
+	public void lookAtsFollowTheirTargetAndTheMenuRideKeepsOnlyItsAllowedParts() {
+		TransformLookAtTransform look = child("Look").AddComponent<TransformLookAtTransform>();
+		look.target = child("Target").transform;
+		LockableTransformLookAtTransform locked = child("Locked").AddComponent<LockableTransformLookAtTransform>();
+		locked.target = look.target;
+		locked.lockZRotation = true;
+		locked.transform.localEulerAngles = new Vector3(0, 0, 30);
+		GameObject menuRide = child("Menu ride");
+		GameObject part = child("Part", menuRide);
+		part.AddComponent<MeshRenderer>();
+		part.AddComponent<Lauflicht>();
+		part.AddComponent<HingeJoint>();
+		part.AddComponent<TimeFactorizing>();
+		menuRide.AddComponent<PrepareRideForMainMenu>();
+		load();
+		look.target.position = new Vector3(10, 0, 0);
+		Host.Frame();
+		Assert.Equal(90f, look.transform.eulerAngles.y, 2);
+		Assert.Equal(90f, locked.transform.eulerAngles.y, 2);
+		Assert.Equal(30f, locked.transform.localEulerAngles.z, 2);
+		Assert.NotNull(part.GetComponent<MeshRenderer>());
+		Assert.NotNull(part.GetComponent<Lauflicht>());
+		Assert.Null(part.GetComponent<HingeJoint>());
+		Assert.Null(part.GetComponent<TimeFactorizing>());
+	}
+
+	[Fact]
+	public void transformKeepersAndRemovers() {
+		GameObject kept = child("Kept");
+		LockedLocalEulerAngles eulers = kept.AddComponent<LockedLocalEulerAngles>();
+		eulers.lockX = eulers.lockZ = true;
+		LockedLocalPosition position = kept.AddComponent<LockedLocalPosition>();
+		position.lockY = true;
+		kept.AddComponent<ContinuousRotation>().axis = new Vector3(90, 45, 0);
+		FixedLocalPosition pinned = child("Pinned").AddComponent<FixedLocalPosition>();
+		pinned.fixedLocalPos = new Vector3(1, 2, 3);
+		pinned.lateUpdate = false;
+		GameObject rotating = child("Rotating");
+		KeepDistanceByRotatingObject keeper = rotating.AddComponent<KeepDistanceByRotatingObject>();
+		keeper.fixPoint1 = child("Fix 1", rotating).transform;
+		keeper.fixPoint1.localPosition = new Vector3(0, 0, 2);
+		keeper.fixPoint2 = child("Fix 2").transform;
+		GameObject timed = child("Timed");
+		timed.AddComponent<DestroyObj>().timer = 0.1f;
+		GameObject onPlay = child("On play");
+		onPlay.AddComponent<DestroyOnPlay>();
+		KillObjectWhenSingleRideBuild kill = child("Kill").AddComponent<KillObjectWhenSingleRideBuild>();
+		load();
+		Host.Frame();
+		Assert.False(onPlay);
+		Assert.False(kill);
+		Assert.True(kill.gameObject);
+		kept.transform.localPosition = new Vector3(1, 1, 1);
+		pinned.transform.localPosition = Vector3.zero;
+		keeper.fixPoint2.position = new Vector3(0, 1, 0);
+		run(0.2f);
+		Assert.Equal(new Vector3(1, 0, 1), kept.transform.localPosition);
+		Assert.Equal(0f, kept.transform.localEulerAngles.x, 2);
+		Assert.Equal(9.9f, kept.transform.localEulerAngles.y, 1);
+		Assert.Equal(new Vector3(1, 2, 3), pinned.transform.localPosition);
+		Assert.Equal(2f, Vector3.Distance(keeper.fixPoint1.position, keeper.fixPoint2.position), 1);
+		Assert.False(timed);
+	}
 }
