@@ -6,6 +6,7 @@ using UnityEngine;
 
 public static class GooglePlayDownloader {
 	public static string expansionFilePath;
+	static GooglePlayDownloader() { Host.OnClear += () => expansionFilePath = null; }
 
 	public static string GetExpansionFilePath() { return expansionFilePath; }
 

@@ -271,6 +271,8 @@ namespace UnityEngine {
 			Random.InitState(1);
 			exceptions.Clear();
 			Application.reset();
+			Social.reported.Clear();
+			UnityEngine.Analytics.Analytics.events.Clear();
 			OnClear?.Invoke();
 		}
 	}

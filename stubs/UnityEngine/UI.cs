@@ -64,12 +64,22 @@ namespace UnityEngine.UI {
 		public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		[SerializeField] bool m_IsOn;
-		/// <summary>Raises onValueChanged only when the value changes.</summary>
+		public ToggleGroup group;
+		/// <summary>Raises onValueChanged only when the value changes; switching on switches the group's others off.</summary>
 		public bool isOn {
 			get { return m_IsOn; }
-			set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+			set {
+				if (m_IsOn == value) return;
+				m_IsOn = value;
+				if (value && group != null) {
+					foreach (Toggle other in FindObjectsOfType<Toggle>()) if (other != this && other.group == group) other.isOn = false;
+				}
+				onValueChanged.Invoke(value);
+			}
 		}
 	}
+
+	public class ToggleGroup : UIBehaviour { }
 
 	public class Scrollbar : Selectable {
 		public class ScrollEvent : UnityEvent<float> { }
