@@ -115,4 +115,135 @@ public class PanelTests : SceneTest {
 		Assert.True(white.isOn);
 		Assert.All(lights.spots, s => Assert.True(s.enabled && s.color == Color.white));
 	}
+
+	[Fact]
+	public void jinglePanelBuildsAToggleAJingleThatFollowsPlayback() {
+		JingleController jingles = add<JingleController>("Jingles");
+		jingles.availableJingles = Enumerable.Range(0, 6).Select(i => {
+			AudioSource a = add<AudioSource>("Jingle " + i);
+			a.clip = AudioClip.Create("Jingle " + i, 10, 1, 10, false);
+			return a;
+		}).ToArray();
+		add<ArchivementJingleGod>();
+		JingleGUI gui = add<JingleGUI>();
+		GameObject container = new GameObject("Container", typeof(RectTransform));
+		container.transform.SetParent(root.transform, false);
+		gui.targetContainer = container.AddComponent<VerticalLayoutGroup>();
+		GameObject prefab = new GameObject("Jingle toggle", typeof(RectTransform));
+		prefab.AddComponent<Toggle>();
+		GameObject button = new GameObject("Button", typeof(RectTransform));
+		button.transform.SetParent(prefab.transform, false);
+		new GameObject("Jingle Name", typeof(RectTransform), typeof(Text)).transform.SetParent(button.transform, false);
+		new GameObject("Trennstrich", typeof(RectTransform)).transform.SetParent(prefab.transform, false);
+		gui.elementPrefab = (RectTransform) prefab.transform;
+		load();
+		Host.Frame();
+		Assert.Equal(6, container.transform.childCount);
+		Transform last = container.transform.GetChild(0), first = container.transform.GetChild(5);
+		Assert.Equal("Jingle 5", last.Find("Button/Jingle Name").GetComponent<Text>().text);
+		Assert.Null(first.Find("Trennstrich"));
+		Assert.NotNull(last.Find("Trennstrich"));
+
+		Toggle firstToggle = first.GetComponent<Toggle>();
+		firstToggle.isOn = true;
+		Assert.True(jingles.availableJingles[0].isPlaying);
+		run(1.1f);
+		Assert.False(firstToggle.isOn);
+		press("Jingle6");
+		Assert.True(jingles.availableJingles[5].isPlaying);
+		press("Jingle6");
+		Assert.False(jingles.availableJingles[5].isPlaying);
+		Assert.DoesNotContain("progress com.syrolin.frs3.jingle 100", Social.reported);
+		foreach (int i in new[] { 1, 2, 3, 4 }) {
+			container.transform.GetChild(5 - i).GetComponent<Toggle>().isOn = true;
+		}
+		run(1.1f);
+		Assert.Contains("progress com.syrolin.frs3.jingle 100", Social.reported);
+	}
+
+	[Fact]
+	public void camerasChangeOnTheirButtonAndTheFreeCameraToggleFollows() {
+		Camera[] cameras = new[] { "Overview", "InRide 1", "Free" }.Select(n => add<Camera>(n, child(n + " rig"))).ToArray();
+		foreach (Camera c in cameras) c.tag = "MainCamera";
+		FreeCamera free = cameras[2].transform.parent.gameObject.AddComponent<FreeCamera>();
+		CameraChange change = add<CameraChange>();
+		change.cameras = cameras;
+		add<ArchivementCameraman>();
+		FreeCameraGUI gui = add<FreeCameraGUI>();
+		gui.freeCamToggle = add<Toggle>("Free toggle");
+		load();
+		run(0.6f);
+		Assert.Same(cameras[0], Camera.main);
+		Assert.False(gui.freeCamToggle.gameObject.activeSelf);
+		press("CameraChange");
+		Assert.Same(cameras[1], Camera.main);
+		Assert.False(cameras[0].enabled);
+		press("CameraChange");
+		Assert.True(gui.freeCamToggle.gameObject.activeSelf);
+		Assert.True(gui.freeCamToggle.isOn);
+		Assert.True(free.enabled);
+		Assert.Contains("progress com.syrolin.frs3.arch.cameraman 100", Social.reported);
+		Host.Axis("Mouse X", 1f);
+		run(0.5f);
+		Assert.Equal(45f, free.transform.eulerAngles.y, 1);
+		gui.freeCamToggle.isOn = false;
+		Assert.False(free.enabled);
+		run(0.5f);
+		Assert.Equal(45f, free.transform.eulerAngles.y, 1);
+		press("CameraChange");
+		Assert.Same(cameras[0], change.getCamera());
+		Assert.False(gui.freeCamToggle.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void playTimeAchievementsAddUpAcrossSessions() {
+		CryptoPlayerPrefs.SetFloat("whole_played_time", 3590f);
+		CryptoPlayerPrefs.SetFloat("whole_inride_time", 3595f);
+		add<ArchivementWholePlayeTimeCheck>();
+		add<ArchivementIFeelSick>();
+		Camera camera = add<Camera>("Overview");
+		camera.tag = "MainCamera";
+		load();
+		run(10.1f);
+		Assert.Empty(Social.reported);
+		Assert.Equal(3595f, CryptoPlayerPrefs.GetFloat("whole_inride_time", 0));
+		camera.name = "InRide 2";
+		run(10f);
+		Assert.Equal(new[] { "progress com.syrolin.frs3.arch.ifeelill 100" }, Social.reported);
+		run(40f);
+		Assert.Contains("progress com.syrolin.frs3.arch.firsthour 100", Social.reported);
+		Assert.Equal(3650f, CryptoPlayerPrefs.GetFloat("whole_played_time", 0), 0);
+		Host.Clear();
+		CryptoPlayerPrefs.SetFloat("whole_played_time", 36000f);
+		new GameObject("Check").AddComponent<ArchivementWholePlayeTimeCheck>();
+		run(60.1f);
+		Assert.Equal(new[] { "progress com.syrolin.frs3.arch.tenhour 100" }, Social.reported);
+	}
+
+	[Fact]
+	public void passengersAreCountedAtMostOnceInSixtySixSeconds() {
+		CryptoPlayerPrefs.SetLong("num_unseated_people", 295);
+		ConstrainedRestraintController restraints = add<ConstrainedRestraintController>();
+		FRS3_PeopleInRidePlacing placing = add<FRS3_PeopleInRidePlacing>("Placing");
+		placing.restraintController = restraints;
+		placing.seatedModels.AddRange(Enumerable.Range(0, 4).Select(i => add<SkinnedMeshRenderer>("Seat", placing.gameObject)));
+		add<SocialPassengersCountChecker>();
+		load();
+		string refusal;
+		System.Action ride = () => {
+			restraints.setOpened(false, out refusal);
+			for (int i = 0; i < 3; i++) placing.SeatPersonRandomly(new Mesh(), null);
+			restraints.setOpened(true, out refusal);
+		};
+		run(70f);
+		ride();
+		Assert.Equal(new[] { "score com.syrolin.frs3.passengers 298" }, Social.reported);
+		run(60f);
+		ride();
+		Assert.Single(Social.reported);
+		run(67f);
+		ride();
+		Assert.Equal("progress com.syrolin.frs3.arch.firstpassengers 100", Social.reported[1]);
+		Assert.Equal("score com.syrolin.frs3.passengers 301", Social.reported[2]);
+	}
 }
