@@ -246,4 +246,105 @@ public class PanelTests : SceneTest {
 		Assert.Equal("progress com.syrolin.frs3.arch.firstpassengers 100", Social.reported[1]);
 		Assert.Equal("score com.syrolin.frs3.passengers 301", Social.reported[2]);
 	}
+
+	ToogleAreaButton area(string name) {
+		ToogleAreaButton a = add<ToogleAreaButton>(name);
+		a.button = add<Button>(name + " button");
+		a.button.gameObject.AddComponent<Animator>();
+		a.button.onClick.AddPersistentListener(() => { });
+		a.panelToOpen = add<RectTransform>(name + " panel");
+		return a;
+	}
+
+	[Fact]
+	public void panelHelpersFollowTheirToggleOrPanel() {
+		ToogleAreaButton lights = area("Lights"), effects = area("Effects");
+		lights.otherAreasToCloseOnOpen = new[] { effects };
+		Text label = add<LocalizedText>("Label").GetComponent<Text>();
+		label.GetComponent<LocalizedText>().key = "ride_has_to_be_parked";
+		Toggle on = add<Toggle>("On");
+		RotateWhenToggleOn rotate = add<RotateWhenToggleOn>("Spinner");
+		rotate.gameObject.AddComponent<RectTransform>();
+		rotate.toggle = on;
+		rotate.speed = 90f;
+		SetActiveOfComponentByToggleStatus follower = add<SetActiveOfComponentByToggleStatus>();
+		follower.myToggle = on;
+		follower.targetComponent = add<FreeCamera>();
+		SetLayoutElementWidthLikePanelSize width = add<SetLayoutElementWidthLikePanelSize>();
+		width.layoutElement = width.gameObject.AddComponent<LayoutElement>();
+		width.sourceRect = lights.panelToOpen as RectTransform;
+		((RectTransform) width.sourceRect).sizeDelta = new Vector2(100, 50);
+		width.margin = new Vector2(10, 5);
+		width.delayUntilDestruction = 1f;
+		ScrollRect scroll = add<ScrollRect>();
+		add<GenericScrollSpeedIncreaseForPanels>();
+		Button used = add<Button>("Used"), unused = add<Button>("Unused");
+		used.onClick.AddPersistentListener(() => { });
+		Toggle unusedToggle = add<Toggle>("Unused toggle");
+		add<UnusedButtonDestroyer>();
+		add<UnusedToggleDestroyer>();
+		load();
+		Host.Frame();
+		Assert.False(lights.IsPanelOpened);
+		Assert.Equal(new Vector3(1, 0, 1), lights.panelToOpen.localScale);
+		Assert.Equal("The ride has to be parked first", label.text);
+		Assert.Null(label.GetComponent<LocalizedText>());
+		Assert.False(follower.targetComponent.enabled);
+
+		effects.open();
+		run(0.6f);
+		Assert.True(effects.IsPanelOpened);
+		lights.button.onClick.Invoke();
+		Assert.True(lights.button.GetComponent<Animator>().GetBool("Activated"));
+		run(0.6f);
+		Assert.True(lights.IsPanelOpened);
+		Assert.False(effects.IsPanelOpened);
+		Assert.Equal(5f, scroll.scrollSensitivity);
+		Assert.False(unused);
+		Assert.False(unusedToggle);
+		Assert.True(used);
+		Assert.Equal((110f, 55f), (width.layoutElement.minWidth, width.layoutElement.minHeight));
+
+		on.isOn = true;
+		run(0.5f);
+		Assert.True(follower.targetComponent.enabled);
+		Assert.Equal(315f, rotate.transform.localEulerAngles.z, 0);
+		run(0.5f);
+		Assert.Null(width.GetComponent<SetLayoutElementWidthLikePanelSize>());
+	}
+
+	[Fact]
+	public void guiScaleFollowsResolutionAndDensity() {
+		Screen.width = 2048;
+		Screen.height = 1536;
+		Screen.dpi = 264;
+		InGameGUIScaler scaler = add<InGameGUIScaler>();
+		scaler.scaler = scaler.gameObject.AddComponent<CanvasScaler>();
+		FPSCounter fps = add<FPSCounter>();
+		fps.showGUI = true;
+		SpriteRenderer sprite = add<SpriteRenderer>("Highlight");
+		sprite.sharedMaterial = new Material(null);
+		RideHighlightEffect highlight = sprite.gameObject.AddComponent<RideHighlightEffect>();
+		highlight.sprite = sprite;
+		highlight.colors = new[] { Color.red, Color.blue };
+		load();
+		Host.Frame();
+		Assert.Equal(0.5f, scaler.scaler.scaleFactor, 3);
+		ScreenManager.instance.SetResolution(0.5f, 0.5f);
+		Assert.Equal(0.25f, scaler.scaler.scaleFactor, 3);
+		Host.Run(1f, 0.05f);
+		Assert.Equal(20f, fps.fps, 0);
+		Assert.Equal("20 fps", GUI.lastLabel);
+		Assert.InRange(sprite.color.a, 0.01f, 0.99f);
+		Assert.True(sprite.sharedMaterial.color.b > 0 && sprite.sharedMaterial.color.g < 1);
+
+		Host.Clear();
+		Screen.width = 1536;
+		Screen.height = 2048;
+		Screen.dpi = 264;
+		scaler = new GameObject("Portrait").AddComponent<InGameGUIScaler>();
+		scaler.scaler = scaler.gameObject.AddComponent<CanvasScaler>();
+		Host.Frame();
+		Assert.Equal(0.5f, scaler.scaler.scaleFactor, 3);
+	}
 }
