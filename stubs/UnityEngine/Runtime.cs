@@ -88,6 +88,7 @@ namespace UnityEngine {
 		public static int height { get; set; } = 1080;
 		public static float dpi { get; set; } = 96;
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+		internal static void reset() { width = 1920; height = 1080; dpi = 96; }
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 	}
 

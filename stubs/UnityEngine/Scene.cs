@@ -272,6 +272,8 @@ namespace UnityEngine {
 			exceptions.Clear();
 			Application.reset();
 			Social.reported.Clear();
+			Screen.reset();
+			SystemInfo.deviceModel = "Host device";
 			UnityEngine.Analytics.Analytics.events.Clear();
 			OnClear?.Invoke();
 		}
