@@ -142,4 +142,118 @@ public class MenuTests : SceneTest {
 			Assert.Equal(device == 0 ? "Benchmark" : "Main Menu", Application.loadedLevelName);
 		}
 	}
+
+	RideOverViewController menu(params (string sku, float added, bool isNew)[] rides) {
+		RideOverViewController m = add<RideOverViewController>("Menu");
+		foreach (string b in new[] { "nextRideButton", "previousRideButton", "restoreButton", "buyButton", "rideButton", "rideLockedButton" }) {
+			set(m, b, add<Button>(b));
+		}
+		m.loadingText = add<Text>("Loading");
+		m.buyPrice = add<Text>("Price");
+		m.currentRideLogo = add<Image>("Logo");
+		m.newBadge = add<RectTransform>("New");
+		add<PackageSystemController>();
+		foreach ((string sku, float added, bool isNew) in rides) {
+			RideInfo ride = add<RideInfo>(sku);
+			(ride.sku, ride.yearAndMonthAdded, ride.markAsNew) = (sku, added, isNew);
+			ride.model = child("Model", ride.gameObject).transform;
+			ride.metaInfo.levelName = sku + " level";
+		}
+		MainMenuKeyboardControlls keys = add<MainMenuKeyboardControlls>();
+		foreach ((string field, string button) in new[] { ("nextButton", "nextRideButton"), ("previousButton", "previousRideButton"), ("rideButton", "rideButton"), ("lockedButton", "rideLockedButton") }) {
+			set(keys, field, typeof(RideOverViewController).GetField(button).GetValue(m));
+		}
+		return m;
+	}
+
+	[Fact]
+	public void mainMenuShowsTheRidesAndOpensOnlyOwnedOnes() {
+		PlayerPrefs.SetString("lastActiveRide", "wheel");
+		RideOverViewController m = menu(("swing", 201512f, true), ("wheel", 201501f, false), ("drop", 201506f, true));
+		load();
+		run(0.6f);
+		Assert.Equal(new[] { "wheel", "drop", "swing" }, m.rideInfos.Select(r => r.sku));
+		Assert.Equal("swing", m.rideInfos[m.rideIndex("swing")].sku);
+		Assert.True(m.rideInfos[2].gameObject.activeSelf);
+		Assert.Equal("Product infos could not be loaded", m.loadingText.text);
+		Assert.Equal(0f, m.buyButton.transform.localScale.x);
+		Assert.True(m.rideInfos[2].hasSeenInMenu());
+		Assert.False(m.rideInfos[1].hasSeenInMenu());
+
+		FRSShopBackend.Instance.setProducts(new[] { new Product("swing", "1,99 €"), new Product("wheel", "0,99 €") });
+		run(1.1f);
+		Assert.Equal("1,99 €", m.buyPrice.text);
+		Assert.Equal(1f, m.buyButton.transform.localScale.x);
+		Assert.Equal(1f, m.newBadge.localScale.x, 3);
+		Host.Axis("Horizontal", 1f);
+		Host.Frame();
+		Host.Axis("Horizontal", 0f);
+		run(1.1f);
+		Assert.Equal(0f, m.rideInfos[0].model.localPosition.x);
+		Assert.False(m.rideInfos[2].gameObject.activeSelf);
+		Assert.Equal(0f, m.newBadge.localScale.x);
+		m.previousRideButton.onClick.Invoke();
+		run(1.1f);
+		Assert.True(m.rideInfos[2].gameObject.activeSelf);
+
+		m.buyButton.onClick.Invoke();
+		Assert.Equal(1f, m.buyButton.transform.localScale.x);
+		m.rideButton.onClick.Invoke();
+		Assert.Equal("", Application.loadedLevelName);
+		FRSShopBackend.Instance.unlockForTest("swing");
+		run(1.1f);
+		Assert.Equal((1f, 0f), (m.rideButton.transform.localScale.x, m.buyButton.transform.localScale.x));
+		press("Submit");
+		Assert.Equal("swing level", Application.loadedLevelName);
+		Assert.Equal("swing", PlayerPrefs.GetString("lastActiveRide"));
+		Assert.Equal("loadRide name=swing,sku=swing", UnityEngine.Analytics.Analytics.events.Single());
+		Host.Key(KeyCode.Escape, true);
+		Host.Frame();
+		Host.Key(KeyCode.Escape, false);
+		Host.Frame();
+		Assert.True(Application.quitRequested);
+	}
+
+	[Theory]
+	[InlineData("drop", true, "drop")]
+	[InlineData(null, false, "wheel")]
+	[InlineData(null, true, "drop")]
+	public void mainMenuOpensOnTheAdvertsRideElseTheLastPlayed(string advert, bool played, string expected) {
+		FRS_InAppAdvertGUI.skuOfRideToOpen = advert;
+		if (played) {
+			PlayerPrefs.SetString("lastActiveRide", "drop");
+		}
+		RideOverViewController m = menu(("swing", 201512f, false), ("wheel", 201501f, false), ("drop", 201506f, false));
+		load();
+		Host.Frame();
+		Assert.True(m.rideInfos[m.rideIndex(expected)].gameObject.activeSelf);
+		Assert.Null(FRS_InAppAdvertGUI.getSkuOfRideToOpenAndClear());
+	}
+
+	[Fact]
+	public void platformServicesGetWhatTheGameHandsThem() {
+		StringWriter log = new StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
+		AskForReview review = add<AskForReview>();
+		review.AppName = "app_name";
+		review.AppNameFallback = "Ride Sim";
+		PushNotificationsIOS push = add<PushNotificationsIOS>();
+		load();
+		Host.Frame();
+		Analytics.noteTransaction("swing", 1.99m, "EUR", "receipt", "signature");
+		System.Console.SetOut(console);
+		Assert.Contains("Please rate Ride Sim / If you enjoy using Ride Sim,", log.ToString());
+		Assert.True(push.registered);
+		Assert.Equal("transaction swing", UnityEngine.Analytics.Analytics.events.Single());
+
+		SystemInfo.deviceModel = "iPhone7,2";
+		Assert.False(DeviceDistinctor.isIpad());
+		SystemInfo.deviceModel = "Tablet";
+		Assert.True(DeviceDistinctor.isIpad());
+		Assert.Equal(ScreenOrientation.Landscape, DeviceDistinctor.currentOrientation());
+		Screen.width = 640;
+		Assert.False(DeviceDistinctor.isIpad());
+		Assert.Equal(ScreenOrientation.Portrait, DeviceDistinctor.currentOrientation());
+	}
 }
