@@ -4,7 +4,6 @@ using Xunit;
 
 public class ConstraintTests : SceneTest {
 
-	T add<T>(string name = null) where T : Component { return child(name ?? typeof(T).Name).AddComponent<T>(); }
 
 	DummyControlableRideElement element(float input, float current) {
 		GameObject go = child("Element");
@@ -289,5 +288,28 @@ public class ConstraintTests : SceneTest {
 		Assert.False(park.gameObject);
 		Assert.False(hold.zeroButton);
 		Assert.False(hold);
+	}
+
+	class RefusingToggleGUI : AbstractToggleGUI {
+		public int changes;
+		protected override void valueChange(bool newVal) {
+			changes++;
+			setBackValWithoutEvent(!newVal);
+		}
+	}
+
+	[Fact]
+	public void aToggleSetBackDoesNotActAgain() {
+		RefusingToggleGUI gui = add<RefusingToggleGUI>();
+		gui.toggle = gui.gameObject.AddComponent<Toggle>();
+		int events = 0;
+		gui.toggle.onValueChanged.AddListener(v => events++);
+		load();
+		Host.Frame();
+		gui.toggle.isOn = true;
+		Assert.False(gui.toggle.isOn);
+		Assert.Equal((1, 2), (gui.changes, events));
+		gui.toggle.isOn = true;
+		Assert.Equal(2, gui.changes);
 	}
 }

@@ -6,7 +6,6 @@ using Xunit;
 
 public class MenuTests : SceneTest {
 
-	T add<T>(string name = null, GameObject parent = null) where T : Component { return child(name ?? typeof(T).Name, parent).AddComponent<T>(); }
 
 	[Fact]
 	public void settingsAreStoredAndAppliedToTheScene() {

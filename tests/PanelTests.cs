@@ -5,7 +5,6 @@ using Xunit;
 
 public class PanelTests : SceneTest {
 
-	T add<T>(string name = null, GameObject parent = null) where T : Component { return child(name ?? typeof(T).Name, parent).AddComponent<T>(); }
 
 	Toggle toggle(string name, UnityEngine.Events.UnityAction<bool> handler, ToggleGroup group = null) {
 		Toggle t = add<Toggle>(name);

@@ -126,12 +126,17 @@ public class RideOperationTests : SceneTest {
 		load();
 		run(2f);
 		allowLoop.constraintToNegate = child("Never").AddComponent<NegateConstraint>();
-		float max = 0;
+		float max = 0, stepAtTop = 0, stepAtBottom = 0;
 		for (int i = 0; i < 1000; i++) {
+			float before = meteor.jointForMeasuringAngle.angle;
 			Host.Frame();
-			max = Mathf.Max(max, Mathf.Abs(meteor.jointForMeasuringAngle.angle));
+			float angle = meteor.jointForMeasuringAngle.angle, step = Mathf.Abs(MathfX.angleDistance(angle, before));
+			max = Mathf.Max(max, Mathf.Abs(angle));
+			if (i > 500 && Mathf.Abs(angle) > 170f) stepAtTop = Mathf.Max(stepAtTop, step);
+			if (i > 500 && Mathf.Abs(angle) < 10f) stepAtBottom = Mathf.Max(stepAtBottom, step);
 		}
 		Assert.True(max > 170f);
+		Assert.InRange(stepAtTop, 0.1f, stepAtBottom / 2);
 		allowLoop.constraintToNegate = null;
 		run(10f);
 		max = 0;
