@@ -51,7 +51,6 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f;
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); } }
 	}
@@ -103,8 +102,6 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool isKinematic;
-		public float mass = 1f;
 	}
 
 	public class ConstantForce : Behaviour {
@@ -134,7 +131,6 @@ namespace UnityEngine {
 		public JointSpring spring;
 		public JointLimits limits;
 		public bool useLimits;
-		public bool useSpring;
 		Quaternion restRotation = Quaternion.identity;
 		internal override void engineAwake() { restRotation = transform.localRotation; }
 
@@ -153,11 +149,8 @@ namespace UnityEngine {
 	public class NavMeshAgent : Behaviour {
 		public bool updateRotation = true;
 		public float radius = 0.5f;
-		public float speed = 3.5f;
-		public Vector3 destination;
 	}
 	public class NavMeshObstacle : Behaviour {
 		public float radius = 0.5f;
-		public bool carving;
 	}
 }

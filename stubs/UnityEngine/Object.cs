@@ -16,7 +16,6 @@ namespace UnityEngine {
 	}
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object {
 		[SerializeField] private string m_Name = "";
@@ -156,8 +155,6 @@ namespace UnityEngine {
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			bool received = false;
 			foreach (Component c in components.ToArray()) {
@@ -208,7 +205,6 @@ namespace UnityEngine {
 				if (awoken && gameObject.activeInHierarchy && alive(this)) Scene.send(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {

@@ -10,7 +10,6 @@ namespace UnityEngine {
 	/// <summary>Simulated time: it advances only as the host runs frames.</summary>
 	public static class Time {
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float fixedTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
@@ -21,7 +20,6 @@ namespace UnityEngine {
 
 		internal static void beginFrame(float seconds) {
 			frameCount++;
-			unscaledDeltaTime = seconds;
 			realtimeSinceStartup += seconds;
 			frameDelta = deltaTime = seconds * timeScale;
 			time += deltaTime;
@@ -29,7 +27,7 @@ namespace UnityEngine {
 		internal static void beginFixedStep() { fixedTime += fixedDeltaTime; deltaTime = fixedDeltaTime; }
 		internal static void endFixedStep() { deltaTime = frameDelta; }
 		internal static void reset() {
-			deltaTime = unscaledDeltaTime = time = fixedTime = realtimeSinceStartup = frameDelta = 0;
+			deltaTime = time = fixedTime = realtimeSinceStartup = frameDelta = 0;
 			frameCount = 0;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
@@ -52,11 +50,9 @@ namespace UnityEngine {
 		}
 		internal static void reset() { axes.Clear(); held.Clear(); heldBefore.Clear(); next.Clear(); }
 
-		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return held.Contains(name) && !heldBefore.Contains(name); }
 		public static bool GetButtonUp(string name) { return !held.Contains(name) && heldBefore.Contains(name); }
 		public static bool GetKeyUp(KeyCode key) { return GetButtonUp("key:" + key); }
-		public static bool GetKeyDown(KeyCode key) { return GetButtonDown("key:" + key); }
 		public static float GetAxis(string name) { return axes.TryGetValue(name ?? "", out float v) ? v : 0; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 	}
@@ -70,7 +66,6 @@ namespace UnityEngine {
 		public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -89,7 +84,6 @@ namespace UnityEngine {
 		public static float dpi { get; set; } = 96;
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 		internal static void reset() { width = 1920; height = 1080; dpi = 96; }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 	}
 
 	public static class SystemInfo {

@@ -45,14 +45,12 @@ namespace UnityEngine.UI {
 
 	public class Graphic : UIBehaviour {
 		public Color color = Color.white;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 	public class Text : Graphic { public string text = ""; }
 	public class Image : Graphic { public Sprite sprite; }
 
 	public class Selectable : UIBehaviour {
 		public Graphic targetGraphic;
-		public bool interactable = true;
 	}
 
 	public class Button : Selectable {
@@ -98,7 +96,7 @@ namespace UnityEngine.UI {
 	public class HorizontalLayoutGroup : LayoutGroup { }
 
 	public class LayoutElement : UIBehaviour {
-		public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1;
+		public float minWidth = -1, minHeight = -1;
 	}
 
 	public class CanvasScaler : UIBehaviour { public float scaleFactor = 1f; }
