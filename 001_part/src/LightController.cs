@@ -17,7 +17,6 @@ public class LightController : MonoBehaviour {
 	private bool hardFading;
 	private float fadeTime;
 	private float strobeTime;
-	private Color currentColor = Color.white;
 
 	public void chooseColor(int i) {
 		setColor(colors[i]);
@@ -53,7 +52,6 @@ public class LightController : MonoBehaviour {
 	}
 
 	private void setColor(Color c) {
-		currentColor = c;
 		foreach (Light l in spots) {
 			l.color = c;
 		}
