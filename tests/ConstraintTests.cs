@@ -5,17 +5,10 @@ using Xunit;
 public class ConstraintTests : SceneTest {
 
 
-	DummyControlableRideElement element(float input, float current) {
-		GameObject go = child("Element");
-		go.AddComponent<SimpleFloatValueProvider>().value = input;
-		DummyControlableRideElement e = go.AddComponent<DummyControlableRideElement>();
-		e.currentRelativeValue = current;
-		return e;
-	}
-
 	[Fact]
 	public void elementConstraintsFollowTheElementsValue() {
-		DummyControlableRideElement e = element(-0.6f, 0.2f);
+		DummyControlableRideElement e = element<DummyControlableRideElement>("Element", -0.6f);
+		e.currentRelativeValue = 0.2f;
 		ElementAboveValueConstraint above = add<ElementAboveValueConstraint>();
 		above.element = e;
 		above.threshold = 0.5f;
@@ -189,9 +182,7 @@ public class ConstraintTests : SceneTest {
 	MotorRideElement parkableMotor(string name, SimpleFloatValueProvider provider) {
 		GameObject go = provider.gameObject;
 		ParkableRideElementDecorator parkable = go.AddComponent<ParkableRideElementDecorator>();
-		MotorRideElement motor = go.AddComponent<MotorRideElement>();
-		motor.velocityCurve = linear();
-		motor.accelerationCurve = constant();
+		MotorRideElement motor = withCurves(go.AddComponent<MotorRideElement>());
 		motor.valueProvider = parkable;
 		parkable.rideElement = motor;
 		return motor;

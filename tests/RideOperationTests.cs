@@ -5,15 +5,6 @@ using Xunit;
 
 public class RideOperationTests : SceneTest {
 
-	T element<T>(string name, float input, GameObject parent = null) where T : AbstractControlableRideElement {
-		GameObject go = child(name, parent);
-		go.AddComponent<SimpleFloatValueProvider>().value = input;
-		T e = go.AddComponent<T>();
-		e.velocityCurve = linear();
-		e.accelerationCurve = constant();
-		return e;
-	}
-
 	[Fact]
 	public void liftEasesTowardItsInputWithoutPassingIt() {
 		LiftRideElement lift = element<LiftRideElement>("Lift", 0.5f);
@@ -254,9 +245,7 @@ public class RideOperationTests : SceneTest {
 		GameObject b = child("B");
 		PlusMinusValueProvider plusMinus = b.AddComponent<PlusMinusValueProvider>();
 		plusMinus.value = 0.9f;
-		MotorRideElement bMotor = b.AddComponent<MotorRideElement>();
-		bMotor.velocityCurve = linear();
-		bMotor.accelerationCurve = constant();
+		MotorRideElement bMotor = withCurves(b.AddComponent<MotorRideElement>());
 		child("Data").AddComponent<MotorenGUIDataProvider>().zeroableRideElements = new[] { a, bMotor };
 		child("Hold").AddComponent<TmpMotorTurndownGUI>().zeroButton = child("Zero button");
 		load();
