@@ -174,8 +174,10 @@ public class MenuTests : SceneTest {
 		Assert.Equal(new[] { "wheel", "drop", "swing" }, m.rideInfos.Select(r => r.sku));
 		Assert.Equal("swing", m.rideInfos[m.rideIndex("swing")].sku);
 		Assert.True(m.rideInfos[2].gameObject.activeSelf);
-		Assert.Equal("Product infos could not be loaded", m.loadingText.text);
+		Assert.NotEqual("Product infos could not be loaded", m.loadingText.text);
 		Assert.Equal(0f, m.buyButton.transform.localScale.x);
+		FRSShopBackend.Instance.setProducts(null);
+		Assert.Equal("Product infos could not be loaded", m.loadingText.text);
 		Assert.True(m.rideInfos[2].hasSeenInMenu());
 		Assert.False(m.rideInfos[1].hasSeenInMenu());
 
@@ -196,7 +198,10 @@ public class MenuTests : SceneTest {
 		Assert.True(m.rideInfos[2].gameObject.activeSelf);
 
 		m.buyButton.onClick.Invoke();
-		Assert.Equal(1f, m.buyButton.transform.localScale.x);
+		run(0.6f);
+		Assert.Equal((0f, 1f), (m.buyButton.transform.localScale.x, m.loadingText.transform.localScale.x > 0.3f ? 1f : 0f));
+		run(1.5f);
+		Assert.Equal((1f, 0f, "1,99 €"), (m.buyButton.transform.localScale.x, m.loadingText.transform.localScale.x, m.buyPrice.text));
 		m.rideButton.onClick.Invoke();
 		Assert.Equal("", Application.loadedLevelName);
 		FRSShopBackend.Instance.unlockForTest("swing");

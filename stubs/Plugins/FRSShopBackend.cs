@@ -1,7 +1,9 @@
 // Stand-in for the game's store backend, a billing service: not rebuilt. It answers unpaid: its
-// products are what the host gives it, a purchase is refused and restoring finds nothing. Only a
-// test's own call (unlockForTest) marks a ride as bought.
+// products are what the host gives it, a purchase is refused a second after it was asked for (a store
+// answers later, never inside the call) and restoring finds nothing. Only a test's own call
+// (unlockForTest) marks a ride as bought.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,15 +24,17 @@ public class FRSShopBackend {
 	public event Action<Product[]> shopReady;
 
 	Product[] products;
+	bool unreachable;
 	readonly HashSet<string> bought = new HashSet<string>();
 
-	public bool ShopAvailability { get { return products != null; } }
+	public bool ShopAvailability { get { return !unreachable; } }
 	public bool isShopAlreadyReady() { return products != null; }
 	public Product[] loadedProducts() { return products; }
 
 	/// <summary>The host hands in the store's products; null means the store could not be reached.</summary>
 	public void setProducts(Product[] storeProducts) {
 		products = storeProducts;
+		unreachable = products == null;
 		if (products == null) shopNotAvailable?.Invoke(); else shopReady?.Invoke(products);
 	}
 
@@ -38,7 +42,7 @@ public class FRSShopBackend {
 
 	public void buyRide(string sku) {
 		Debug.Log("Shop: purchase of " + sku + " refused");
-		purchaseFailed?.Invoke();
+		new GameObject("Store answer").AddComponent<StoreAnswer>().answer = () => purchaseFailed?.Invoke();
 	}
 
 	public void restoreBuys() { Debug.Log("Shop: nothing to restore"); }
@@ -46,5 +50,16 @@ public class FRSShopBackend {
 	public void unlockForTest(string sku) {
 		bought.Add(sku);
 		rideUnlocked?.Invoke(sku);
+	}
+}
+
+/// <summary>Delivers the store's answer a second after the purchase was asked for.</summary>
+class StoreAnswer : MonoBehaviour {
+	public Action answer;
+
+	IEnumerator Start() {
+		yield return new WaitForSeconds(1f);
+		answer();
+		Destroy(gameObject);
 	}
 }
