@@ -177,6 +177,10 @@ public class ConstraintTests : SceneTest {
 		Assert.Equal(new AbstractRestraintController[] { b }, all.getCurrentRestraintsThatCanBeUsed());
 		Assert.True(mapped.Applies());
 		Assert.Equal("", mapped.Description());
+		Assert.True(all.setOpened(true, out refusal) && b.isOpened());
+		(b.constraint, free.description) = (free, "gondola_moving");
+		Assert.False(all.setOpened(false, out refusal));
+		Assert.Equal("gondola_moving", refusal);
 	}
 
 	MotorRideElement parkableMotor(string name, SimpleFloatValueProvider provider) {

@@ -29,7 +29,8 @@ public class FRS3_PeopleInSingleGondolaRidesPlacing : FRS3_PeopleInRidePlacing {
 	}
 
 	protected override IEnumerable<SkinnedMeshRenderer> modelsThatCanBeUnseated(){
-		return modelsInApplicableGondolas();
+		// Only seated (active) models: the empty seats here are never in freeModels.
+		return modelsInApplicableGondolas().Where((m) => m.gameObject.activeSelf);
 	}
 
 	protected override void beforeGetFreeOne(){

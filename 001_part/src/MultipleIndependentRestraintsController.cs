@@ -26,8 +26,13 @@ public class MultipleIndependentRestraintsController : AbstractRestraintControll
 		refusal = null;
 		AbstractRestraintController[] usable = getCurrentRestraintsThatCanBeUsed();
 		if (usable.Length == 0) {
-			// Nothing can be used: the first gondola says why.
-			return restraintControllers.Length == 0 || restraintControllers[0].setOpened(open, out refusal);
+			// Nothing can be used: refused, with the reason of a gondola that refuses.
+			foreach (AbstractRestraintController r in restraintControllers) {
+				if (!r.setOpened(open, out refusal)) {
+					break;
+				}
+			}
+			return false;
 		}
 		foreach (AbstractRestraintController r in usable) {
 			string ignored;
