@@ -182,7 +182,7 @@ public class PeopleTests : SceneTest {
 		spawner.humanPrefabs = new[] { prefab.transform };
 		spawner.spawnPoints = new[] { child("Gate").transform };
 		spawner.spawnPoints[0].position = new Vector3(3, 0, 0);
-		spawner.maxHumansCountInScene = 3;
+		(spawner.maxHumansCountInScene, spawner.maxHumansToSpawnPerCheck) = (4, 3);
 		Mesh mesh = new Mesh();
 		spawner.gameObject.AddComponent<HumanRandomAppearance>().possibleHumans = new[] {
 			new HumanRandomAppearance.PossibleHuman { mesh = mesh, possibleMaterials = new[] { new Material(null) } } };
@@ -202,7 +202,7 @@ public class PeopleTests : SceneTest {
 		run(0.2f);
 		Assert.True(first.GetComponent<BehaviorTree>().isRunning);
 		run(20f);
-		Assert.Equal(3, GameObject.FindGameObjectsWithTag("NavMesh Human").Length);
+		Assert.Equal(4, GameObject.FindGameObjectsWithTag("NavMesh Human").Length);
 
 		enforcer.enforce(false);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("NavMesh Human"));

@@ -40,7 +40,7 @@ public class HumansSpawner : MonoBehaviour {
 		// Float range: with 2 this gives 0 to 3, and the loop runs up to the next whole number, so
 		// 2.4 spawns 3.
 		float humansToSpawnCount = Random.Range (0, maxHumansToSpawnPerCheck + 1);
-		humansToSpawnCount = Mathf.Min (maxHumansCountInScene, humansToSpawnCount);
+		humansToSpawnCount = Mathf.Min (maxHumansCountInScene - CurrentHumanCountInScene, humansToSpawnCount);
 		for (int i = 0; i < humansToSpawnCount; i++) {
 			Transform humanPref = humanPrefabs[Random.Range(0, humanPrefabs.Length)];
 			Transform newHuman = pool.requestInstance (humanPref);
