@@ -199,13 +199,16 @@ public class RideOperationTests : SceneTest {
 		currentBrake.currentRelativeValue = 1f;
 		HingeJoint zero = child("Zero").AddComponent<HingeJoint>();
 		ZeroPositionLimitBrakeRideElement zeroBrake = element<ZeroPositionLimitBrakeRideElement>("Zero brake", 1f);
-		zeroBrake.targetHingeJoints = new[] { zero };
+		HingeJoint second = child("Second").AddComponent<HingeJoint>();
+		zeroBrake.targetHingeJoints = new[] { zero, second };
 		zeroBrake.currentRelativeValue = 1f;
 		zeroBrake.lockSpeed = 2f;
 		load();
 		current.transform.localEulerAngles = new Vector3(20, 0, 0);
 		zero.transform.localEulerAngles = new Vector3(20, 0, 0);
+		second.transform.localEulerAngles = new Vector3(-16, 0, 0);
 		Host.Frame();
+		Assert.Equal(-16f, second.limits.min, 2);
 		Assert.Equal(20f, current.limits.min, 2);
 		Assert.Equal(20f, zero.limits.min, 2);
 		current.transform.localEulerAngles = new Vector3(40, 0, 0);
@@ -215,6 +218,11 @@ public class RideOperationTests : SceneTest {
 		Assert.Equal(10f, zero.limits.min, 0);
 		run(1f);
 		Assert.Equal(0f, zero.limits.max, 2);
+		zeroBrake.currentRelativeValue = 0f;
+		Host.Frame();
+		zeroBrake.currentRelativeValue = 1f;
+		run(0.5f);
+		Assert.Equal(15f, zero.limits.min, 0);
 	}
 
 	[Fact]

@@ -1,29 +1,37 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class ZeroPositionLimitBrakeRideElement : LimitBrakeRideElement {
 
 	public float lockAngle;
 
 	private float startedLock;
-	private float startAngle;
+	private Dictionary<HingeJoint, float> startAngles = new Dictionary<HingeJoint, float>();
 
 	public float lockSpeed = 100f;
 
 	protected override float getLockAngle(HingeJoint h) {
 		if (h.useLimits){
 			// A start time of 0 means no lock has been timed yet, and it is cleared again when the
-			// limits are off.
+			// brake releases.
 			if (startedLock == 0){
 				startedLock = Time.time;
-				startAngle = h.angle;
+			}
+			if (!startAngles.ContainsKey(h)){
+				startAngles[h] = h.angle;
 			}
 			// lockSpeed is a duration in seconds here, not a rate. For example, 100 means the
 			// limit takes 100 s to reach lockAngle.
-			return Mathf.Lerp(startAngle, lockAngle, (Time.time - startedLock)/lockSpeed);
+			return Mathf.Lerp(startAngles[h], lockAngle, (Time.time - startedLock)/lockSpeed);
 		}else{
-			startedLock = startAngle = 0;
 			return 0;
 		}
+	}
+
+	protected override void unApplyBreak(HingeJoint h) {
+		base.unApplyBreak(h);
+		startedLock = 0;
+		startAngles.Remove(h);
 	}
 
 	protected override void continuousUpdateAfterAddedLimits() {
