@@ -162,7 +162,8 @@ public class PanelTests : SceneTest {
 
 	[Fact]
 	public void camerasChangeOnTheirButtonAndTheFreeCameraToggleFollows() {
-		Camera[] cameras = new[] { "Overview", "InRide 1", "Free" }.Select(n => add<Camera>(n, child(n + " rig"))).ToArray();
+		Camera[] cameras = new[] { "Overview", "InRide 1", "Free" }.Select(n => add<Camera>(n, child(n + " rig")))
+			.Append(new GameObject("At the scene root").AddComponent<Camera>()).ToArray();
 		foreach (Camera c in cameras) c.tag = "MainCamera";
 		FreeCamera free = cameras[2].transform.parent.gameObject.AddComponent<FreeCamera>();
 		CameraChange change = add<CameraChange>();
@@ -181,7 +182,6 @@ public class PanelTests : SceneTest {
 		Assert.True(gui.freeCamToggle.gameObject.activeSelf);
 		Assert.True(gui.freeCamToggle.isOn);
 		Assert.True(free.enabled);
-		Assert.Contains("progress com.syrolin.frs3.arch.cameraman 100", Social.reported);
 		Host.Axis("Mouse X", 1f);
 		run(0.5f);
 		Assert.Equal(45f, free.transform.eulerAngles.y, 1);
@@ -190,8 +190,9 @@ public class PanelTests : SceneTest {
 		run(0.5f);
 		Assert.Equal(45f, free.transform.eulerAngles.y, 1);
 		press("CameraChange");
-		Assert.Same(cameras[0], change.getCamera());
+		Assert.Same(cameras[3], change.getCamera());
 		Assert.False(gui.freeCamToggle.gameObject.activeSelf);
+		Assert.Contains("progress com.syrolin.frs3.arch.cameraman 100", Social.reported);
 	}
 
 	[Fact]

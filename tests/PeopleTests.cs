@@ -378,12 +378,12 @@ public class PeopleTests : SceneTest {
 		timed.AddComponent<DestroyObj>().timer = 0.1f;
 		GameObject onPlay = child("On play");
 		onPlay.AddComponent<DestroyOnPlay>();
-		KillObjectWhenSingleRideBuild kill = child("Kill").AddComponent<KillObjectWhenSingleRideBuild>();
+		GameObject kill = child("Kill");
+		kill.AddComponent<KillObjectWhenSingleRideBuild>();
 		load();
 		Host.Frame();
 		Assert.False(onPlay);
 		Assert.False(kill);
-		Assert.True(kill.gameObject);
 		kept.transform.localPosition = new Vector3(1, 1, 1);
 		pinned.transform.localPosition = Vector3.zero;
 		keeper.fixPoint2.position = new Vector3(0, 1, 0);

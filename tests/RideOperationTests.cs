@@ -273,9 +273,12 @@ public class RideOperationTests : SceneTest {
 		Scrollbar slider = child("Slider").AddComponent<Scrollbar>();
 		ScrollWithKeyboard scroll = slider.gameObject.AddComponent<ScrollWithKeyboard>();
 		scroll.setAxis("Motor");
-		int down = 0, up = 0;
+		int down = 0, up = 0, downWithoutUp = 0;
 		scroll.OnDown += () => down++;
 		scroll.OnUpDelayed += () => up++;
+		ScrollWithKeyboard onlyDown = child("Only down").AddComponent<Scrollbar>().gameObject.AddComponent<ScrollWithKeyboard>();
+		onlyDown.setAxis("Motor");
+		onlyDown.OnDown += () => downWithoutUp++;
 		load();
 		Host.Axis("Motor", 0.5f);
 		run(0.4f);
@@ -286,6 +289,9 @@ public class RideOperationTests : SceneTest {
 		run(0.2f);
 		Assert.Equal((1, 1), (down, up));
 		Assert.Equal(0.2f, slider.value, 3);
+		Host.Axis("Motor", 0.5f);
+		Host.Frame();
+		Assert.Equal((2, 2), (down, downWithoutUp));
 	}
 
 	[Fact]

@@ -28,9 +28,8 @@ public class EffectsGUI : MonoBehaviour {
 			endHorn();
 		}
 
-		if (Input.GetButtonUp("Fog")) {
-			// Fog is found by the object name "FOG". If it is missing, this access fails, because
-			// fog is used here without a null check.
+		if (Input.GetButtonUp("Fog") && fog != null) {
+			// Fog is found by the object name "FOG"; without it the key does nothing.
 			setFog(!fog.isPlaying);
 		}
 	}
@@ -70,6 +69,9 @@ public class EffectsGUI : MonoBehaviour {
 	}
 
 	public void setFog(bool val) {
+		if(fog == null) {
+			return;
+		}
 		if(val) {
 			fog.Play();
 		} else {

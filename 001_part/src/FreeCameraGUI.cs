@@ -49,8 +49,8 @@ public class FreeCameraGUI : MonoBehaviour {
 
 	private void HandleOnCameraChange (Camera obj) {
 		freeCamera = obj.gameObject.GetComponent<FreeCamera>();
-		if(freeCamera == null) {
-			// Assumes the camera has a parent when it has no FreeCamera of its own.
+		if(freeCamera == null && obj.transform.parent != null) {
+			// A camera without a FreeCamera of its own may still sit under a parent that has one.
 			freeCamera = obj.transform.parent.GetComponent<FreeCamera>();
 		}
 		if(freeCamera != null) {

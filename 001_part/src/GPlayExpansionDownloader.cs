@@ -83,6 +83,7 @@ public class GPlayExpansionDownloader : MonoBehaviour {
 				setStatusText("Finished downloading!");
 				loadNextLevel();
 			}
+			www.Dispose();
 		} else {
 			loadNextLevel();
 		}

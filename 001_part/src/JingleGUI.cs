@@ -39,6 +39,12 @@ public class JingleGUI : AbstractGeneratedElementsInContainerGUI {
 		}
 	}
 
+	private void OnDestroy() {
+		if(jingleController != null) {
+			jingleController.OnJingleStopped -= HandleOnJingleStopped;
+		}
+	}
+
 	protected override void customizeElement(int num, RectTransform rect)
 	{
 		bool first = num == 0;

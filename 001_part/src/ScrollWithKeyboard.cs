@@ -35,6 +35,8 @@ public class ScrollWithKeyboard : MonoBehaviour
 				StopAllCoroutines();
 				StartCoroutine(delayedOnUp());
 			}
+			else
+				firedBegin = false;
 			firedEnd = true;
 		}
 		else if (valueRaw != 0 && !firedBegin)

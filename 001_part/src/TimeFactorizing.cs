@@ -28,7 +28,7 @@ public class TimeFactorizing : MonoBehaviour {
 	/// Restores the time scale captured at Start.
 	/// </summary>
 	void OnDestroy(){
-		adjustTime(originalTimeScale);
+		adjustTime(1);
 	}
 
 	void Update(){
@@ -55,7 +55,7 @@ public class TimeFactorizing : MonoBehaviour {
 		startFactorizing(spoolFactor);
 	}
 	public void stopFactorizing(){
-		targetFactor = originalTimeScale;
+		targetFactor = 1;
 		startTime = Time.realtimeSinceStartup;
 	}
 

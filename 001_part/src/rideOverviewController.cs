@@ -392,7 +392,7 @@ public class RideOverViewController : MonoBehaviour {
 		if (targetAlpha == 1) {
 			newScale = Vector3.one;
 		}
-		Go.killAllTweensWithTarget(currentRideLogo);
+		Go.killAllTweensWithTarget(currentRideLogo.transform);
 		Go.to(currentRideLogo.transform, duration, new GoTweenConfig().onComplete(onComplete).setEaseType(GoEaseType.EaseOutBack).scale(newScale, false));
 	}
 

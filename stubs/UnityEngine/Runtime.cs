@@ -191,7 +191,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>A download: a file:// address is done at once, with an error when the file is missing.</summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		public string url;
 		public string error;
 		public bool isDone = true;
@@ -199,6 +199,7 @@ namespace UnityEngine {
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			return new WWW { url = url, error = File.Exists(path) ? null : "Couldn't open file " + path };
 		}
+		public void Dispose() { }
 	}
 
 	/// <summary>The platform's achievements service, not rebuilt: logs what it is given.</summary>
