@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 
-public abstract partial class AbstractGeneratedElementsInContainerGUI : MonoBehaviour {
+public abstract class AbstractGeneratedElementsInContainerGUI : MonoBehaviour {
 	public RectTransform elementPrefab;
 	public LayoutGroup targetContainer;
 	public RectTransform scrollContainer;

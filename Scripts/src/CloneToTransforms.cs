@@ -14,7 +14,7 @@ public class CloneToTransforms : MonoBehaviour {
 		Transform[] clonedTranformss = new Transform[targets.Length];
 
 		foreach (Transform target in targets) {
-			Transform instance = (Transform) Instantiate(source);
+			Transform instance = Instantiate(source);
 
 			// Parenting to the target first gives the clone the target's pose. It then moves to
 			// the target's parent because the target is destroyed.

@@ -27,8 +27,7 @@ public class GameObjectPool : MonoBehaviour {
 		}
 	}
 	Transform instantiateInstanceOfPrefab(Transform prefab){
-		Transform instance = Instantiate (prefab);
-		return instance;
+		return Instantiate (prefab);
 
 	}
 	public void addInstanceToPool(Transform instance){

@@ -29,7 +29,6 @@ public class GhostSpinDuplicateAndArrangeDynamics : MonoBehaviour {
     }
 
     HingeJoint createDuplicate(){
-        HingeJoint newDrive = Instantiate<HingeJoint>(objectToDuplicate);
-        return newDrive;
+        return Instantiate(objectToDuplicate);
     }
 }

@@ -50,8 +50,6 @@ public class InGameGUIScaler : MonoBehaviour {
 	/// which is 0.5.
 	/// </summary>
 	private float calcScale() {
-		float s = 1f;
-
 		Resolution r = ScreenManager.instance.getResolution();
 		Vector2 refRes = referenceResolution;
 		// Portrait screens swap the reference axes so they are compared with the matching side.
@@ -67,8 +65,7 @@ public class InGameGUIScaler : MonoBehaviour {
 		float heightRatio = 1;
 
 		if (refRes.x != 0) {
-			float f = r.width;
-			widthRatio = f / refRes.x;
+			widthRatio = r.width / refRes.x;
 			divisor *= widthRatio;
 			number += 1;
 			divisor *= widthRatio;
@@ -82,8 +79,7 @@ public class InGameGUIScaler : MonoBehaviour {
 			number += 1;
 		}
 
-		s *= Mathf.Pow (divisor, 1f / number);
-		return s;
+		return Mathf.Pow (divisor, 1f / number);
 	}
 
 

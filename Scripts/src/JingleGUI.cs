@@ -49,12 +49,11 @@ public class JingleGUI : AbstractGeneratedElementsInContainerGUI {
 	{
 		bool first = num == 0;
 		
-		RectTransform r = rect;
-		Toggle t = r.GetComponent<Toggle>();
+		Toggle t = rect.GetComponent<Toggle>();
 		
-		Text tbn = r.FindChild("Button/Jingle Name").GetComponentInChildren<Text>();
+		Text tbn = rect.FindChild("Button/Jingle Name").GetComponentInChildren<Text>();
 		tbn.text = jingleController.availableJingles[num].clip.name;
-		GameObject tS = r.Find("Trennstrich").gameObject;
+		GameObject tS = rect.Find("Trennstrich").gameObject;
 		// The first element drops its separator ("Trennstrich"), so separators only appear between
 		// elements.
 		if(first) {

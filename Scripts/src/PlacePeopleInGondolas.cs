@@ -16,7 +16,7 @@ public class PlacePeopleInGondolas : MonoBehaviour {
 		List<SkinnedMeshRenderer> result = new List<SkinnedMeshRenderer>();
 
 		foreach (Transform g in gondolas) {
-			Transform instance = (Transform) Instantiate(peoplePrefab);
+			Transform instance = Instantiate(peoplePrefab);
 
 			instance.SetParent(g, false);
 			instance.localPosition = peoplePrefab.localPosition;

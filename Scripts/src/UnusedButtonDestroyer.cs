@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-public abstract partial class AbstractUnlistenedElementDestroyer <T> : MonoBehaviour where T : Selectable {
+public abstract class AbstractUnlistenedElementDestroyer <T> : MonoBehaviour where T : Selectable {
 
 	public float delayInSeconds = 0.1f;
 

@@ -8,8 +8,7 @@ public class XORConstraint : RideConstraint {
 		var e1 = c1.Applies ();
 		var e2 = c2.Applies ();
 		// Blocks when exactly one of the two applies; both constraints are always evaluated.
-		var res = (e1 && !e2) || (!e1 && e2);
-		return res;
+		return (e1 && !e2) || (!e1 && e2);
 	}
 	
 	public override string Description() {
