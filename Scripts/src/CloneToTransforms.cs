@@ -11,7 +11,7 @@ public class CloneToTransforms : MonoBehaviour {
 
 		int counter = 0;
 
-		Transform[] clonedTranformss = new Transform[targets.Length];
+		Transform[] clonedTransforms = new Transform[targets.Length];
 
 		foreach (Transform target in targets) {
 			Transform instance = Instantiate(source);
@@ -28,14 +28,14 @@ public class CloneToTransforms : MonoBehaviour {
 			// Passes the index and the total, e.g. {0, 4} for the first of four clones.
 			instance.SendMessage("clonedInstance", new int[]{ counter, targets.Length}, SendMessageOptions.DontRequireReceiver);
 
-			clonedTranformss[counter] = instance;
+			clonedTransforms[counter] = instance;
 
 			Destroy(target.gameObject);
 			counter++;
 		}
 
 		// Sent to this GameObject so the AssignClonesTo components receive all clones at once.
-		gameObject.SendMessage("clonedInstances", clonedTranformss, SendMessageOptions.DontRequireReceiver);
+		gameObject.SendMessage("clonedInstances", clonedTransforms, SendMessageOptions.DontRequireReceiver);
 
 
 		if(removeSource)

@@ -35,23 +35,23 @@ public class EffectsGUI : MonoBehaviour {
 	}
 
 	public void startSlowMo() {
-		TimeFactorizing timeFactoriziing = TimeFactorizing;
-		if(timeFactoriziing != null) {
-			timeFactoriziing.startSlowMo ();
+		TimeFactorizing timeFactorizing = TimeFactorizing;
+		if(timeFactorizing != null) {
+			timeFactorizing.startSlowMo ();
 		}
 	}
 	
 	public void startSpooling() {
-		TimeFactorizing timeFactoriziing = TimeFactorizing;
-		if(timeFactoriziing != null) {
-			timeFactoriziing.startSpooling ();
+		TimeFactorizing timeFactorizing = TimeFactorizing;
+		if(timeFactorizing != null) {
+			timeFactorizing.startSpooling ();
 		}
 	}
 	
 	public void endTimeFactorizing() {
-		TimeFactorizing timeFactoriziing = TimeFactorizing;
-		if(timeFactoriziing != null) {
-			timeFactoriziing.stopFactorizing ();
+		TimeFactorizing timeFactorizing = TimeFactorizing;
+		if(timeFactorizing != null) {
+			timeFactorizing.stopFactorizing ();
 		}
 	}
 	

@@ -37,14 +37,14 @@ public class FlyingZeppelin_BrakeController : AbstractControlableRideElement {
     }
 
     void addFixedJoint(){
-        var hinge = hingeJoint.gameObject.AddComponent<FixedJoint>();
-        hinge.connectedBody = hingeJoint.connectedBody;
+        var fixedJoint = hingeJoint.gameObject.AddComponent<FixedJoint>();
+        fixedJoint.connectedBody = hingeJoint.connectedBody;
     }
 
     void removeFixedJoint(){
-        var hinge = hingeJoint.GetComponent<FixedJoint>();
-        if(hinge != null){
-            Destroy(hinge);
+        var fixedJoint = hingeJoint.GetComponent<FixedJoint>();
+        if(fixedJoint != null){
+            Destroy(fixedJoint);
         }
     }
 }

@@ -33,9 +33,9 @@ public class GameObjectPool : MonoBehaviour {
 	public void addInstanceToPool(Transform instance){
 		// Notified before deactivation, since GetComponentsInChildren skips inactive objects by
 		// default.
-		IObjectAddedToPool [] foo = instance.GetComponentsInChildren<IObjectAddedToPool>();
-		if (foo != null && foo.Length > 0) {
-			foreach(IObjectAddedToPool obj in foo){
+		IObjectAddedToPool [] listeners = instance.GetComponentsInChildren<IObjectAddedToPool>();
+		if (listeners != null && listeners.Length > 0) {
+			foreach(IObjectAddedToPool obj in listeners){
 				obj.onAddedObjectToPool();
 			}
 		}

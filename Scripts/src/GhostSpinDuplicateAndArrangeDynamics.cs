@@ -12,19 +12,19 @@ public class GhostSpinDuplicateAndArrangeDynamics : MonoBehaviour {
     void createDuplicatesAndAssign(){
         // One hinge clone per target, each connected to the Rigidbody it is parented under.
         foreach(Rigidbody target in duplicateTargets){
-            HingeJoint newJointStuff = createDuplicate();
-            newJointStuff.transform.parent = target.transform;
+            HingeJoint newJoint = createDuplicate();
+            newJoint.transform.parent = target.transform;
             // Copies the source's local pose, so every clone sits in the same place relative to
             // its own target.
-            newJointStuff.transform.localPosition = objectToDuplicate.transform.localPosition;
-            newJointStuff.transform.localRotation = objectToDuplicate.transform.localRotation;
-            newJointStuff.transform.localScale = objectToDuplicate.transform.localScale;
-            newJointStuff.connectedBody = target;
+            newJoint.transform.localPosition = objectToDuplicate.transform.localPosition;
+            newJoint.transform.localRotation = objectToDuplicate.transform.localRotation;
+            newJoint.transform.localScale = objectToDuplicate.transform.localScale;
+            newJoint.connectedBody = target;
 
 
-            cloneDamper.clonedInstances(new Transform[]{ newJointStuff.transform});
+            cloneDamper.clonedInstances(new Transform[]{ newJoint.transform});
             // Clears any velocity so each clone starts at rest; needs a Rigidbody on the clone.
-            newJointStuff.GetComponent<Rigidbody>().velocity = Vector3.zero;
+            newJoint.GetComponent<Rigidbody>().velocity = Vector3.zero;
         }
     }
 

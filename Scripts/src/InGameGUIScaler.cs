@@ -57,29 +57,29 @@ public class InGameGUIScaler : MonoBehaviour {
 			refRes.x = referenceResolution.y;
 			refRes.y = referenceResolution.x;
 		}
-		float number = 1;
+		float factorCount = 1;
 		float dpiRatio = ScreenManager.instance.getDPI(true) / referenceDPI;
-		float divisor = dpiRatio;
+		float product = dpiRatio;
 
 		float widthRatio = 1;
 		float heightRatio = 1;
 
 		if (refRes.x != 0) {
 			widthRatio = r.width / refRes.x;
-			divisor *= widthRatio;
-			number += 1;
-			divisor *= widthRatio;
-			number += 1;
+			product *= widthRatio;
+			factorCount += 1;
+			product *= widthRatio;
+			factorCount += 1;
 		}
 		if (refRes.y != 0) {
 			heightRatio = r.height / refRes.y;
-			divisor *= heightRatio;
-			number += 1;
-			divisor *= heightRatio;
-			number += 1;
+			product *= heightRatio;
+			factorCount += 1;
+			product *= heightRatio;
+			factorCount += 1;
 		}
 
-		return Mathf.Pow (divisor, 1f / number);
+		return Mathf.Pow (product, 1f / factorCount);
 	}
 
 

@@ -51,13 +51,13 @@ public class JingleGUI : AbstractGeneratedElementsInContainerGUI {
 		
 		Toggle t = rect.GetComponent<Toggle>();
 		
-		Text tbn = rect.FindChild("Button/Jingle Name").GetComponentInChildren<Text>();
-		tbn.text = jingleController.availableJingles[num].clip.name;
-		GameObject tS = rect.Find("Trennstrich").gameObject;
+		Text jingleName = rect.FindChild("Button/Jingle Name").GetComponentInChildren<Text>();
+		jingleName.text = jingleController.availableJingles[num].clip.name;
+		GameObject separator = rect.Find("Trennstrich").gameObject;
 		// The first element drops its separator ("Trennstrich"), so separators only appear between
 		// elements.
 		if(first) {
-			Destroy(tS);
+			Destroy(separator);
 		}
 
 		// num is a parameter, so each lambda captures its own index.

@@ -24,10 +24,10 @@ public class LQShaderSetter : MonoBehaviour {
 	private void findExplicitLqShaders(){
 		LQExplicitShaderForMaterial[] explicitShaders = FindObjectsOfType<LQExplicitShaderForMaterial>();
 
-		foreach (LQExplicitShaderForMaterial shader in explicitShaders) {
+		foreach (LQExplicitShaderForMaterial explicitShader in explicitShaders) {
 			// Add throws if two of these components name the same material.
-			explicitLqShaders.Add(shader.materialWithStandardShader, shader.lowQualityShader);
-			Destroy(shader);
+			explicitLqShaders.Add(explicitShader.materialWithStandardShader, explicitShader.lowQualityShader);
+			Destroy(explicitShader);
 		}
 	}
 

@@ -12,9 +12,9 @@ public class RideConstraintCompositeAND : RideConstraintComposite {
 		constraintThatApplied = null;
 		if (listOfConstraints != null) {
 			foreach (RideConstraint constraint in listOfConstraints) {
-				var cTemp = constraint.Applies ();
-				resAND &= cTemp;
-				if(cTemp) constraintThatApplied = constraint;
+				var constraintApplies = constraint.Applies ();
+				resAND &= constraintApplies;
+				if(constraintApplies) constraintThatApplied = constraint;
 			}
 		}
 		return resAND;
